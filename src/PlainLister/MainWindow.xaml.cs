@@ -581,10 +581,10 @@ namespace PlainLister
                     //メモ欄
                     //{}の中だけを抜粋して置換
                     string Memo2 = Regex.Match(tabTemp, @"\{.*\}", RegexOptions.Singleline).Value;      //{メモ}の文字列抽出  //{}付きの文字列を取得して
-                    // Substring assumes the file contains a brace block; with no braces the match
-                    // is empty and Length - 2 makes Substring throw. Unlike loading through the
-                    // open button, the list text here is not trimmed.
-                    this.Memo.Text = Memo2.Substring(1, Memo2.Length - 2);       //メモから中括弧を抜く
+                    // With no brace block the match is empty and the memo is cleared, as with the
+                    // open button. Unlike loading through the open button, the list text here is
+                    // not trimmed.
+                    this.Memo.Text = Memo2 == "" ? "" : Memo2.Substring(1, Memo2.Length - 2);       //メモから中括弧を抜く
                 }
                 //Slotfile、[2]の分が有効なら
                 if (temp[1] != "" && File.Exists(temp[1]))
@@ -602,7 +602,7 @@ namespace PlainLister
                     //メモ欄
                     //{}の中だけを抜粋して置換
                     string Memo2 = Regex.Match(tabTemp, @"\{.*\}", RegexOptions.Singleline).Value;      //{メモ}の文字列抽出  //{}付きの文字列を取得して
-                    this.Memo2.Text = Memo2.Substring(1, Memo2.Length - 2);       //メモから中括弧を抜く
+                    this.Memo2.Text = Memo2 == "" ? "" : Memo2.Substring(1, Memo2.Length - 2);       //メモから中括弧を抜く
                 }
                 //Slotfile、[3]の分が有効なら
                 if (temp[2] != "" && File.Exists(temp[2]))
@@ -620,7 +620,7 @@ namespace PlainLister
                     //メモ欄
                     //{}の中だけを抜粋して置換
                     string Memo3 = Regex.Match(tabTemp, @"\{.*\}", RegexOptions.Singleline).Value;      //{メモ}の文字列抽出  //{}付きの文字列を取得して
-                    this.Memo3.Text = Memo3.Substring(1, Memo3.Length - 2);       //メモから中括弧を抜く
+                    this.Memo3.Text = Memo3 == "" ? "" : Memo3.Substring(1, Memo3.Length - 2);       //メモから中括弧を抜く
                 }
                 //Slotfile、[4]の分が有効なら
                 if (temp[3] != "" && File.Exists(temp[3]))
@@ -638,7 +638,7 @@ namespace PlainLister
                     //メモ欄
                     //{}の中だけを抜粋して置換
                     string Memo4 = Regex.Match(tabTemp, @"\{.*\}", RegexOptions.Singleline).Value;      //{メモ}の文字列抽出  //{}付きの文字列を取得して
-                    this.Memo4.Text = Memo4.Substring(1, Memo4.Length - 2);       //メモから中括弧を抜く
+                    this.Memo4.Text = Memo4 == "" ? "" : Memo4.Substring(1, Memo4.Length - 2);       //メモから中括弧を抜く
                 }
                 //Slotfile、[5]の分が有効なら
                 if (temp[4] != "" && File.Exists(temp[4]))
@@ -656,7 +656,7 @@ namespace PlainLister
                     //メモ欄
                     //{}の中だけを抜粋して置換
                     string Memo5 = Regex.Match(tabTemp, @"\{.*\}", RegexOptions.Singleline).Value;      //{メモ}の文字列抽出  //{}付きの文字列を取得して
-                    this.Memo5.Text = Memo5.Substring(1, Memo5.Length - 2);       //メモから中括弧を抜く
+                    this.Memo5.Text = Memo5 == "" ? "" : Memo5.Substring(1, Memo5.Length - 2);       //メモから中括弧を抜く
                 }
 
                 //置換実行文字
