@@ -21,9 +21,9 @@ namespace PlainLister
             var fontFamily = value as FontFamily;
             var currentLang = System.Windows.Markup.XmlLanguage.GetLanguage(culture.IetfLanguageTag);
             // A missing language yields a default pair whose Value is null, which triggers the
-            // fallback.
-            return fontFamily.FamilyNames.FirstOrDefault(o => o.Key == currentLang).Value
-                ?? fontFamily.Source;
+            // fallback. A value that is not a FontFamily (null while loading) gives null.
+            return fontFamily?.FamilyNames.FirstOrDefault(o => o.Key == currentLang).Value
+                ?? fontFamily?.Source;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -48,8 +48,8 @@ namespace PlainLister
                 //Unicodeでなければ文字コードの自動検出を行う
                 enc = MyEncoding.GetCode(b);    //判別
                 // Without a byte order mark the whole buffer is decoded by the detected encoding;
-                // this assumes MyEncoding.GetCode returns a non-null encoding for any input.
-                sReadData = enc.GetString(b);
+                // when GetCode finds none (binary data or a tie), by UTF-8, as 保存 writes it.
+                sReadData = (enc ?? Encoding.UTF8).GetString(b);
             }
             else
             {
@@ -282,9 +282,9 @@ namespace PlainLister
             // from the same seed.
             Random rnd = new Random();
 
-            // RunCount is parsed on every pass; non-numeric text throws FormatException, and zero
-            // or a negative value yields no output.
-            for (int i = 0; i < int.Parse(RunCount.Text); i++)     //入力された回数繰り返し
+            // Empty or non-numeric text counts as zero; zero or a negative value yields no output.
+            int.TryParse(RunCount.Text, out int runCount);
+            for (int i = 0; i < runCount; i++)     //入力された回数繰り返し
             {
                 // The template is reset each pass so every output line is filled independently.
                 runTxt = RunTextBox.Text;
@@ -483,13 +483,15 @@ namespace PlainLister
         }
 
         /// <summary>
-        /// Saves the selected tab, then clears its path, list and memo. The clearing happens even
-        /// when the save dialog was cancelled.
+        /// Saves the selected tab, then clears its path, list and memo. A cancelled save dialog
+        /// leaves the path empty, and then nothing is cleared.
         /// </summary>
         private void SectFileSaveEnd(object sender, RoutedEventArgs e)    //セクション変更して保存し、以降のファイル情報を削除する
         {
             //保存処理実行
             FileSave_Btn_Click(sender, e);
+            if (FileURL.Text == "")
+            { return; }
 
             //共通箇所初期化
             FileURL.Text = "";      //URL欄を操作して以下に反映
@@ -534,11 +536,11 @@ namespace PlainLister
         {
             //文章構成＝URL：・・・,URL・・・,置換実行文字列
             string temp = "" +
-                this.TabA.Tag + "," +
-                this.TabB.Tag + "," +
-                this.TabC.Tag + "," +
-                this.TabD.Tag + "," +
-                this.TabE.Tag + "," +
+                (this.TabA.Tag as string)?.Replace(",", "{PlainListerCOMMA}") + "," +
+                (this.TabB.Tag as string)?.Replace(",", "{PlainListerCOMMA}") + "," +
+                (this.TabC.Tag as string)?.Replace(",", "{PlainListerCOMMA}") + "," +
+                (this.TabD.Tag as string)?.Replace(",", "{PlainListerCOMMA}") + "," +
+                (this.TabE.Tag as string)?.Replace(",", "{PlainListerCOMMA}") + "," +
                 (this.RunTextBox.Text).Replace(",", "{PlainListerCOMMA}") + "," +     //置換前のものを、一時書き換え（メモ欄の記述に安易に入れられないように、元に戻す際は),へ戻すように。
                 this.RunCount.Text;
 
@@ -562,7 +564,7 @@ namespace PlainLister
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;    //現在のicoファイルを返すような動きで使われるっぽいで。
 
                 //読み込んどいた情報を,そろえて配列化
-                string[] temp = GetEncod(fileOpenDlg.FileName).Split(',');
+                string[] temp = GetEncod(fileOpenDlg.FileName).Split(',').Select(o => o.Replace("{PlainListerCOMMA}", ",")).ToArray();
                 string tabTemp;
 
                 //Slotfile、[1]の分が有効なら

@@ -24,7 +24,7 @@ namespace melnolin.Wpf.Utility
             }
 
             //ファイルを開く（一部だけ開いて、エンコードの判定を行う）
-            FileStream fileStream = new FileStream(fileName, FileMode.Open);
+            FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             BinaryReader binary = new BinaryReader(fileStream);
 
             int fileSize = 0;
