@@ -32,14 +32,13 @@ namespace PlainLister
         }
 
         //エンコードチェック
-        private static string GetEncod(string data)
+        private static string ReadTextFile(string path)
         {
             // Reads the file at the given path and returns its text, using the BOM when present
-            // and automatic detection otherwise. The name says "encoding" but the result is the
-            // decoded content.
+            // and automatic detection otherwise.
             string sReadData;
             // バイナリデータ読み込み    //変換元
-            byte[] b = File.ReadAllBytes(data);     //読み取り先ファイル指定
+            byte[] b = File.ReadAllBytes(path);     //読み取り先ファイル指定
             //* バイトオーダーマーク（BOM）を調べ、Unicodeの可能性を排除する
             Encoding enc = MyEncoding.DetectEncodingFromBOM(b);     //判別
 
@@ -76,7 +75,7 @@ namespace PlainLister
 
                 FileURL.Text = openFileDialog1.FileName;
 
-                string reader = GetEncod(openFileDialog1.FileName);
+                string reader = ReadTextFile(openFileDialog1.FileName);
 
                 //以下で{}除去する
                 string text = Regex.Replace(reader, @"\{.*\}", "", RegexOptions.Singleline);
@@ -564,7 +563,7 @@ namespace PlainLister
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;    //現在のicoファイルを返すような動きで使われるっぽいで。
 
                 //読み込んどいた情報を,そろえて配列化
-                string[] temp = GetEncod(fileOpenDlg.FileName).Split(',').Select(o => o.Replace("{PlainListerCOMMA}", ",")).ToArray();
+                string[] temp = ReadTextFile(fileOpenDlg.FileName).Split(',').Select(o => o.Replace("{PlainListerCOMMA}", ",")).ToArray();
                 string tabTemp;
 
                 //Slotfile、[1]の分が有効なら
@@ -574,7 +573,7 @@ namespace PlainLister
                     this.TabA.Tag = temp[0];
 
                     //文字列呼び出し
-                    tabTemp = GetEncod(temp[0]);
+                    tabTemp = ReadTextFile(temp[0]);
 
                     //上側の打ち込み項目
                     //{}除外した文字列を表示
@@ -595,7 +594,7 @@ namespace PlainLister
                     this.TabB.Tag = temp[1];
 
                     //文字列呼び出し
-                    tabTemp = GetEncod(temp[1]);
+                    tabTemp = ReadTextFile(temp[1]);
 
                     //上側の打ち込み項目
                     //{}除外した文字列を表示
@@ -613,7 +612,7 @@ namespace PlainLister
                     this.TabC.Tag = temp[2];
 
                     //文字列呼び出し
-                    tabTemp = GetEncod(temp[2]);
+                    tabTemp = ReadTextFile(temp[2]);
 
                     //上側の打ち込み項目
                     //{}除外した文字列を表示
@@ -631,7 +630,7 @@ namespace PlainLister
                     this.TabD.Tag = temp[3];
 
                     //文字列呼び出し
-                    tabTemp = GetEncod(temp[3]);
+                    tabTemp = ReadTextFile(temp[3]);
 
                     //上側の打ち込み項目
                     //{}除外した文字列を表示
@@ -649,7 +648,7 @@ namespace PlainLister
                     this.TabE.Tag = temp[4];
 
                     //文字列呼び出し
-                    tabTemp = GetEncod(temp[4]);
+                    tabTemp = ReadTextFile(temp[4]);
 
                     //上側の打ち込み項目
                     //{}除外した文字列を表示

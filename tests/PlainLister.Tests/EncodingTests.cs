@@ -7,7 +7,7 @@ namespace PlainLister.Tests
 {
     public class EncodingTests
     {
-        // 開く and 設定読み込み read a file through GetEncod: a byte order mark first, else GetCode.
+        // 開く and 設定読み込み read a file through ReadTextFile: a byte order mark first, else GetCode.
         [Theory]
         [InlineData(new byte[] { 0xFE, 0xFF, 0x00, 0x41 }, 1201)]
         [InlineData(new byte[] { 0xFF, 0xFE, 0x41, 0x00 }, 1200)]
