@@ -581,11 +581,11 @@ namespace PlainLister
 
                     //メモ欄
                     //{}の中だけを抜粋して置換
-                    string Memo2 = Regex.Match(tabTemp, @"\{.*\}", RegexOptions.Singleline).Value;      //{メモ}の文字列抽出  //{}付きの文字列を取得して
+                    string memo = Regex.Match(tabTemp, @"\{.*\}", RegexOptions.Singleline).Value;      //{メモ}の文字列抽出  //{}付きの文字列を取得して
                     // With no brace block the match is empty and the memo is cleared, as with the
                     // open button. Unlike loading through the open button, the list text here is
                     // not trimmed.
-                    this.Memo.Text = Memo2 == "" ? "" : Memo2.Substring(1, Memo2.Length - 2);       //メモから中括弧を抜く
+                    this.Memo.Text = memo == "" ? "" : memo.Substring(1, memo.Length - 2);       //メモから中括弧を抜く
                 }
                 //Slotfile、[2]の分が有効なら
                 if (temp[1] != "" && File.Exists(temp[1]))
@@ -602,8 +602,8 @@ namespace PlainLister
 
                     //メモ欄
                     //{}の中だけを抜粋して置換
-                    string Memo2 = Regex.Match(tabTemp, @"\{.*\}", RegexOptions.Singleline).Value;      //{メモ}の文字列抽出  //{}付きの文字列を取得して
-                    this.Memo2.Text = Memo2 == "" ? "" : Memo2.Substring(1, Memo2.Length - 2);       //メモから中括弧を抜く
+                    string memo = Regex.Match(tabTemp, @"\{.*\}", RegexOptions.Singleline).Value;      //{メモ}の文字列抽出  //{}付きの文字列を取得して
+                    this.Memo2.Text = memo == "" ? "" : memo.Substring(1, memo.Length - 2);       //メモから中括弧を抜く
                 }
                 //Slotfile、[3]の分が有効なら
                 if (temp[2] != "" && File.Exists(temp[2]))
@@ -620,8 +620,8 @@ namespace PlainLister
 
                     //メモ欄
                     //{}の中だけを抜粋して置換
-                    string Memo3 = Regex.Match(tabTemp, @"\{.*\}", RegexOptions.Singleline).Value;      //{メモ}の文字列抽出  //{}付きの文字列を取得して
-                    this.Memo3.Text = Memo3 == "" ? "" : Memo3.Substring(1, Memo3.Length - 2);       //メモから中括弧を抜く
+                    string memo = Regex.Match(tabTemp, @"\{.*\}", RegexOptions.Singleline).Value;      //{メモ}の文字列抽出  //{}付きの文字列を取得して
+                    this.Memo3.Text = memo == "" ? "" : memo.Substring(1, memo.Length - 2);       //メモから中括弧を抜く
                 }
                 //Slotfile、[4]の分が有効なら
                 if (temp[3] != "" && File.Exists(temp[3]))
@@ -638,8 +638,8 @@ namespace PlainLister
 
                     //メモ欄
                     //{}の中だけを抜粋して置換
-                    string Memo4 = Regex.Match(tabTemp, @"\{.*\}", RegexOptions.Singleline).Value;      //{メモ}の文字列抽出  //{}付きの文字列を取得して
-                    this.Memo4.Text = Memo4 == "" ? "" : Memo4.Substring(1, Memo4.Length - 2);       //メモから中括弧を抜く
+                    string memo = Regex.Match(tabTemp, @"\{.*\}", RegexOptions.Singleline).Value;      //{メモ}の文字列抽出  //{}付きの文字列を取得して
+                    this.Memo4.Text = memo == "" ? "" : memo.Substring(1, memo.Length - 2);       //メモから中括弧を抜く
                 }
                 //Slotfile、[5]の分が有効なら
                 if (temp[4] != "" && File.Exists(temp[4]))
@@ -656,8 +656,8 @@ namespace PlainLister
 
                     //メモ欄
                     //{}の中だけを抜粋して置換
-                    string Memo5 = Regex.Match(tabTemp, @"\{.*\}", RegexOptions.Singleline).Value;      //{メモ}の文字列抽出  //{}付きの文字列を取得して
-                    this.Memo5.Text = Memo5 == "" ? "" : Memo5.Substring(1, Memo5.Length - 2);       //メモから中括弧を抜く
+                    string memo = Regex.Match(tabTemp, @"\{.*\}", RegexOptions.Singleline).Value;      //{メモ}の文字列抽出  //{}付きの文字列を取得して
+                    this.Memo5.Text = memo == "" ? "" : memo.Substring(1, memo.Length - 2);       //メモから中括弧を抜く
                 }
 
                 //置換実行文字
