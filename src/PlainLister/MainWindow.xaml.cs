@@ -534,13 +534,13 @@ namespace PlainLister
         private void SetingSave(object sender, RoutedEventArgs e)    //設定保存処理
         {
             //文章構成＝URL：・・・,URL・・・,置換実行文字列
-            string temp = "" +
+            string temp =
                 (this.TabA.Tag as string)?.Replace(",", "{PlainListerCOMMA}") + "," +
                 (this.TabB.Tag as string)?.Replace(",", "{PlainListerCOMMA}") + "," +
                 (this.TabC.Tag as string)?.Replace(",", "{PlainListerCOMMA}") + "," +
                 (this.TabD.Tag as string)?.Replace(",", "{PlainListerCOMMA}") + "," +
                 (this.TabE.Tag as string)?.Replace(",", "{PlainListerCOMMA}") + "," +
-                (this.RunTextBox.Text).Replace(",", "{PlainListerCOMMA}") + "," +     //置換前のものを、一時書き換え（メモ欄の記述に安易に入れられないように、元に戻す際は),へ戻すように。
+                this.RunTextBox.Text.Replace(",", "{PlainListerCOMMA}") + "," +     //置換前のものを、一時書き換え（メモ欄の記述に安易に入れられないように、元に戻す際は),へ戻すように。
                 this.RunCount.Text;
 
             System.Windows.Forms.SaveFileDialog saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
@@ -661,7 +661,7 @@ namespace PlainLister
                 }
 
                 //置換実行文字
-                RunTextBox.Text = temp[5].Replace("{PlainListerCOMMA}", ",");     //置換後に、,へ戻して表示
+                RunTextBox.Text = temp[5];     //,へ戻したものを表示
                 //回数
                 RunCount.Text = temp[6];
 
