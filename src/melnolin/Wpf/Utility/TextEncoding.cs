@@ -94,8 +94,7 @@ namespace melnolin.Wpf.Utility
             }
             if (bolAscii)
             {
-                enc = Encoding.ASCII;
-                return enc;
+                return Encoding.ASCII;
             }
 
             ////ここからUTF8,ShiftJIS,EUCの判定を行う
